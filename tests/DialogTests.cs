@@ -11,7 +11,7 @@ namespace Tests
 {
     public class DialogTests : IDisposable
     {
-        const string Input = "<Input><Annotation ID=\"obj1\">old note</Annotation>"
+        const string Input = "<?xml version=\"1.0\" encoding=\"utf-8\"?><Input><Annotation ID=\"obj1\">old note</Annotation>"
             + "<GroupName ID=\"g1\">Trees</GroupName><GroupName ID=\"g2\">Rocks</GroupName><GroupName ID=\"g3\">Rocks</GroupName></Input>";
         static readonly XPathDocument LangDoc = new XPathDocument(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Lang.xml"));
         readonly string path = Path.GetTempFileName();

@@ -78,14 +78,14 @@ namespace Annotation
             return returnValue;
         }
         /// <summary>
-        /// Overwrites the first Annotation under the document's first child whose ID matches,
+        /// Overwrites the first Annotation under the root element whose ID matches,
         /// otherwise appends a new one there. Both paths save the whole file at once.
         /// </summary>
         private void SaveInputText(string objectID)
         {
-            if (this.InputXmlDoc.FirstChild.HasChildNodes)
+            if (this.InputXmlDoc.DocumentElement.HasChildNodes)
             {
-                foreach (XmlNode node in this.InputXmlDoc.FirstChild.ChildNodes)
+                foreach (XmlNode node in this.InputXmlDoc.DocumentElement.ChildNodes)
                 {
                     if (node.Name == "Annotation")
                     {
@@ -98,7 +98,7 @@ namespace Annotation
             XmlAttribute newAtt = this.InputXmlDoc.CreateAttribute("ID"); newAtt.Value = objectID;
             newNode.Attributes.Append(newAtt);
             newNode.InnerText = Content;
-            this.InputXmlDoc.FirstChild.AppendChild(newNode);
+            this.InputXmlDoc.DocumentElement.AppendChild(newNode);
             this.InputXmlDoc.Save(InputXmlDocPath);
         }
         #endregion

@@ -88,9 +88,9 @@ namespace GroupName
         /// </summary>
         private void SaveInputText(string objectID)
         {
-            if (this.InputXmlDoc.FirstChild.HasChildNodes)
+            if (this.InputXmlDoc.DocumentElement.HasChildNodes)
             {
-                foreach (XmlNode node in this.InputXmlDoc.FirstChild.ChildNodes)
+                foreach (XmlNode node in this.InputXmlDoc.DocumentElement.ChildNodes)
                 {
                     if (node.Name == "GroupName")
                     {
@@ -103,19 +103,19 @@ namespace GroupName
             XmlAttribute newAtt = this.InputXmlDoc.CreateAttribute("ID"); newAtt.Value = objectID;
             newNode.Attributes.Append(newAtt);
             newNode.InnerText = Content;
-            this.InputXmlDoc.FirstChild.AppendChild(newNode);
+            this.InputXmlDoc.DocumentElement.AppendChild(newNode);
             this.InputXmlDoc.Save(InputXmlDocPath);
         }
         /// <summary>
-        /// Exact, case-sensitive comparison against every GroupName under the first child,
+        /// Exact, case-sensitive comparison against every GroupName under the root element,
         /// including the entry for this GroupId. Submitting the loaded name unchanged therefore
         /// counts as a duplicate. An empty name matches any empty entry.
         /// </summary>
         private bool AlreadyExist(string name)
         {
-            if (this.InputXmlDoc.FirstChild.HasChildNodes)
+            if (this.InputXmlDoc.DocumentElement.HasChildNodes)
             {
-                foreach (XmlNode node in this.InputXmlDoc.FirstChild.ChildNodes)
+                foreach (XmlNode node in this.InputXmlDoc.DocumentElement.ChildNodes)
                 {
                     if (node.Name == "GroupName" && node.InnerText == name) return true;
                 }
