@@ -142,19 +142,19 @@ namespace CustomForm
         /// </summary>
         public String GetInputTextFromGroupId(String objectID)
         {
-            XPathNavigator navObjectIBC = InputXmlDoc.CreateNavigator();
-            XPathNodeIterator iterObjectIBCs = navObjectIBC.Select("Input/GroupName");
+            XPathNavigator navInput = InputXmlDoc.CreateNavigator();
+            XPathNodeIterator iterGroupNames = navInput.Select("Input/GroupName");
             String text = "";
             // Unlike the text lookup, an unknown group ID gives "" with no fallback.
-            if (!iterObjectIBCs.MoveNext()) return text;
+            if (!iterGroupNames.MoveNext()) return text;
             while (true)
             {
-                if (iterObjectIBCs.Current.GetAttribute("ID", String.Empty) == objectID)
+                if (iterGroupNames.Current.GetAttribute("ID", String.Empty) == objectID)
                 {
-                    text = iterObjectIBCs.Current.Value;
+                    text = iterGroupNames.Current.Value;
                     break;
                 }
-                if (!iterObjectIBCs.MoveNext())
+                if (!iterGroupNames.MoveNext())
                 {
                     break;
                 }
@@ -164,26 +164,26 @@ namespace CustomForm
         }
         public String GetGroupIdFromInputText(String inputText)
         {
-            XPathNavigator navObjectIBC = InputXmlDoc.CreateNavigator();
-            XPathNodeIterator iterObjectIBCs = navObjectIBC.Select("Input/GroupName");
-            String objectId = "";
-            if (!iterObjectIBCs.MoveNext()) return objectId;
+            XPathNavigator navInput = InputXmlDoc.CreateNavigator();
+            XPathNodeIterator iterGroupNames = navInput.Select("Input/GroupName");
+            String groupId = "";
+            if (!iterGroupNames.MoveNext()) return groupId;
             while (true)
             {
                 // The whole element value is compared exactly and case-sensitively. If two groups
                 // share a text, the first group's ID is returned, and "" is returned when none
                 // matches.
-                if (iterObjectIBCs.Current.Value == inputText)
+                if (iterGroupNames.Current.Value == inputText)
                 {
-                    objectId = iterObjectIBCs.Current.GetAttribute("ID", String.Empty);
+                    groupId = iterGroupNames.Current.GetAttribute("ID", String.Empty);
                     break;
                 }
-                if (!iterObjectIBCs.MoveNext())
+                if (!iterGroupNames.MoveNext())
                 {
                     break;
                 }
             }
-            return objectId;
+            return groupId;
         }
 
         protected override void Dispose(bool disposing)

@@ -70,14 +70,14 @@ namespace GroupName
         /// <summary>
         /// Returns an empty string when no GroupName carries this ID.
         /// </summary>
-        private string GetInputTextFromGroupId(string objectID)
+        private string GetInputTextFromGroupId(string groupId)
         {
             string returnValue = "";
             XPathNavigator oNav = this.InputXmlDoc.CreateNavigator();
             XPathNodeIterator it = oNav.Select("Input/GroupName");
             if (it.MoveNext())
             {
-                while (it.Current.GetAttribute("ID", string.Empty) != objectID) { if (it.MoveNext() == false) return returnValue; }
+                while (it.Current.GetAttribute("ID", string.Empty) != groupId) { if (it.MoveNext() == false) return returnValue; }
                 returnValue = it.Current.Value;
             }
             return returnValue;
@@ -86,7 +86,7 @@ namespace GroupName
         /// Updates the first GroupName whose ID matches, else appends one. Either way the file is
         /// saved immediately.
         /// </summary>
-        private void SaveInputText(string objectID)
+        private void SaveInputText(string groupId)
         {
             if (this.InputXmlDoc.DocumentElement.HasChildNodes)
             {
@@ -95,12 +95,12 @@ namespace GroupName
                     if (node.Name == "GroupName")
                     {
                         foreach (XmlAttribute att in node.Attributes)
-                        { if (att.Name == "ID" && att.Value == objectID) { node.InnerText = Content; this.InputXmlDoc.Save(InputXmlDocPath); return; } }
+                        { if (att.Name == "ID" && att.Value == groupId) { node.InnerText = Content; this.InputXmlDoc.Save(InputXmlDocPath); return; } }
                     }
                 }
             }
             XmlNode newNode = this.InputXmlDoc.CreateElement("GroupName");
-            XmlAttribute newAtt = this.InputXmlDoc.CreateAttribute("ID"); newAtt.Value = objectID;
+            XmlAttribute newAtt = this.InputXmlDoc.CreateAttribute("ID"); newAtt.Value = groupId;
             newNode.Attributes.Append(newAtt);
             newNode.InnerText = Content;
             this.InputXmlDoc.DocumentElement.AppendChild(newNode);
