@@ -108,7 +108,7 @@ namespace CustomForm
         {
             if (components != null)
             {
-                ((IDisposable)components).Dispose();
+                components.Dispose();
             }
         }
 
@@ -120,12 +120,10 @@ namespace CustomForm
         {
             this.SuspendLayout();
 
-            int formWidth = 284;
-            int formHeight = 262;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.AutoValidate = System.Windows.Forms.AutoValidate.EnableAllowFocusChange;
-            this.ClientSize = new System.Drawing.Size(formWidth, formHeight);
+            this.ClientSize = new System.Drawing.Size(284, 262);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
